@@ -1,0 +1,19 @@
+/*
+ * Asset data: an icon, a title and sections, each holding a heading, text, link label and url.
+ */
+using System;
+using UnityEngine;
+
+public class Readme : ScriptableObject
+{
+	public Texture2D icon;
+	public string title;
+	public Section[] sections;
+	public bool loadedLayout;
+	
+	[Serializable]
+	public class Section
+	{
+		public string heading, text, linkText, url;
+	}
+}
