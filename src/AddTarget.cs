@@ -29,7 +29,7 @@ public class AddTarget : MonoBehaviour
     public TextMeshProUGUI MoneyCostText;
     public GameObject upgradeMenu;
     public GameObject guns;
-    private int cost;
+    private int cost = 100;
     public GameObject buttonUpgradeIncome;
 
     // Start is called before the first frame update
@@ -118,12 +118,13 @@ public class AddTarget : MonoBehaviour
     }
 
     /// <summary>
-    /// Multiplies the stored cost by 1.5 once per income level, truncating at each step, then shows
-    /// it and enables the button only if the money covers it. At level 2, a cost of 100 becomes 150
-    /// and then 225. Each call compounds on the value already stored.
+    /// Starts the cost at 100 and multiplies it by 1.5 once per income level, truncating at each
+    /// step, then shows it and enables the button only if the money covers it. At level 2, a cost
+    /// of 100 becomes 150 and then 225.
     /// </summary>
     public void MoneyCost()
     {
+        cost = 100;
         for (int i = 0; i < gameManager.GetComponent<GameManager>().GetIncomeLevel(); i++)
         {
             cost = (int)(cost * 1.5);

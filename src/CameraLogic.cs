@@ -189,6 +189,13 @@ public class CameraLogic : MonoBehaviour
 
     private void DisableGameLogic()
     {
+        foreach (string tagName in new string[] { "Env", "Target", "Finish" })
+        {
+            foreach (GameObject thing in GameObject.FindGameObjectsWithTag(tagName))
+            {
+                thing.GetComponent<WallMove>().StopWall();
+            }
+        }
     }
 
     private void EnableGameLogic()
