@@ -78,7 +78,7 @@ public static class Scenes
         Gold = Engine.Prefab(Make("Gold", null, "Gold"));
         Gold.AddComponent<GoldMove>();
 
-        MoneyBoard = Engine.Prefab(Box("MoneyBoard", null, "Untagged", Vector3.zero, new Vector3(2, 2, 0.2f), true));
+        MoneyBoard = Engine.Prefab(Box("MoneyBoard", null, "Untagged", Vector3.zero, new Vector3(2, 2, 0.5f), true));
         MoneyBoard.AddComponent<AddMoney>();
         MoneyBoard.AddComponent<FloorMove>();
 
@@ -87,7 +87,7 @@ public static class Scenes
         FireRateBoard = Board("FireRateBoard", "FireRateText");
         FireRateBoard.AddComponent<AddFireRate>();
 
-        Combined = Engine.Prefab(Box("CombinedBoard", null, "DamageFireRateCombined", Vector3.zero, new Vector3(2, 2, 0.2f), true));
+        Combined = Engine.Prefab(Box("CombinedBoard", null, "DamageFireRateCombined", Vector3.zero, new Vector3(2, 2, 0.5f), true));
         Combined.AddComponent<WallMove>();
 
         SawBlade = Engine.Prefab(Box("SawBlade", null, "Blade", Vector3.zero, new Vector3(2, 12, 0.3f)));
@@ -111,7 +111,7 @@ public static class Scenes
 
     static GameObject Board(string name, string label)
     {
-        GameObject board = Engine.Prefab(Box(name, null, "Boost", Vector3.zero, new Vector3(2, 2, 0.2f), true));
+        GameObject board = Engine.Prefab(Box(name, null, "Boost", Vector3.zero, new Vector3(2, 2, 0.5f), true));
         board.AddComponent<WallMove>();
         Label(label, Make("Canvas", board.transform).transform);
         return board;
