@@ -64,13 +64,14 @@ namespace UnityEngine
 
             var colliders = Colliders();
             var bodies = colliders.Select(c => HasBody(c.transform)).ToList();
+            var boxes = colliders.Select(c => c.bounds).ToList();
             var now = new HashSet<(Collider, Collider)>();
             var begun = new List<(Collider a, Collider b)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    if (!(bodies[i] || bodies[j]) || !Overlap(a.bounds, b.bounds)) continue;
+                    if (!(bodies[i] || bodies[j]) || !Overlap(boxes[i], boxes[j])) continue;
                     now.Add((a, b));
                     if (!touching.Contains((a, b)) && !touching.Contains((b, a))) begun.Add((a, b));
                 }
