@@ -18,6 +18,12 @@ public class AddFireRate : MonoBehaviour
 
     private GameObject gunManager;
 
+    /// <summary>
+    /// Set before the hand-off so that a ray hit and a trigger in the same frame cannot both pass
+    /// the bonus, because Destroy only takes effect at the end of the frame.
+    /// </summary>
+    private bool given;
+
     // Start is called before the first frame update
     void Start()
     {
@@ -39,9 +45,10 @@ public class AddFireRate : MonoBehaviour
         if (Physics.Raycast(transform.position, direction, out hit, raycastLength))
         {
             // Check if the ray hit the object we are interested in
-            if (hit.collider.tag == "Gun")
+            if (hit.collider.tag == "Gun" && !given)
             {
                 GunManager gunManagerScript = gunManager.GetComponent<GunManager>();
+                given = true;
                 // The gun manager receives the whole accumulated bonus, for example 0.25 after
                 // five hits.
                 gunManagerScript.setFireRate(fireRateTotalIncrease);
@@ -68,9 +75,10 @@ public class AddFireRate : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         // get gun manager
-        if (other.gameObject.tag == "Gun")
+        if (other.gameObject.tag == "Gun" && !given)
         {
             GunManager gunManagerScript = gunManager.GetComponent<GunManager>();
+            given = true;
             gunManagerScript.setFireRate(fireRateTotalIncrease);
 
             Destroy(gameObject);

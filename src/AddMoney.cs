@@ -19,6 +19,12 @@ public class AddMoney : MonoBehaviour
     public TextMeshProUGUI MoneyCostText;
     public GameObject buttonUpgradeIncome;
 
+    /// <summary>
+    /// Set before the payout so that a ray hit and a trigger in the same frame cannot both pay,
+    /// because Destroy only takes effect at the end of the frame.
+    /// </summary>
+    private bool given;
+
     // Start is called before the first frame update
     void Start()
     {
@@ -46,9 +52,10 @@ public class AddMoney : MonoBehaviour
         if (Physics.Raycast(transform.position, direction, out hit, raycastLength))
         {
             // Check if the ray hit the object we are interested in
-            if (hit.collider.tag == "Gun")
+            if (hit.collider.tag == "Gun" && !given)
             {
                 GunManager gunManagerScript = gunManager.GetComponent<GunManager>();
+                given = true;
                 gunManagerScript.setMoney(moneyIncrease);
                 Destroy(gameObject);
             }
@@ -74,9 +81,10 @@ public class AddMoney : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         // get gun manager
-        if (other.gameObject.tag == "Gun")
+        if (other.gameObject.tag == "Gun" && !given)
         {
             GunManager gunManagerScript = gunManager.GetComponent<GunManager>();
+            given = true;
             gunManagerScript.setMoney(moneyIncrease);
             Destroy(gameObject);
         }

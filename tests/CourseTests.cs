@@ -122,6 +122,25 @@ public class CourseTests : World
         Assert.Equal("Bullet Speed 0.1", Scenes.MenuLabels[0].text);
     }
 
+    [Fact]
+    public void ABoardThatTheGunMeetsByTriggerAndRayInOneFramePaysOnce()
+    {
+        Game();
+        Spawn(Scenes.MoneyBoard, Gun + new Vector3(0, 0, 0.6f), 270);
+        GameObject fireRate = Spawn(Scenes.FireRateBoard, Gun + new Vector3(0.5f, 0, 2.6f));
+        GameObject label = fireRate.transform.Find("Canvas/FireRateText").gameObject;
+        Frames(2);
+        Assert.Equal(10, Manager.GetMoney());
+
+        // The board comes on at gun height, beside the gun's centre line: one bullet hits it, and it is met
+        // by its trigger and, one frame step nearer, by its ray.
+        Begin();
+        Until(() => fireRate == null, 30);
+        Frames(1);
+        Assert.Equal("<b>Fire Rate</b> + 1", Text(label));
+        Assert.Equal("Bullet Speed 2.05", Scenes.MenuLabels[0].text);
+    }
+
     static void Shots(GameObject board, int count)
     {
         for (int i = 1; i <= count; i++)
