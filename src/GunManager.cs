@@ -375,8 +375,8 @@ public class GunManager : MonoBehaviour
             }
         }
 
-        bulletDamage = 1 + (2 * gunNumber);
-        fireRate = 2 + (2 * gunNumber);
+        bulletDamage = 1 + (2 * gunNumber) + (gameManager.GetComponent<GameManager>().GetDamageLevel() * 0.1);
+        fireRate = 2 + (2 * gunNumber) + (gameManager.GetComponent<GameManager>().GetShootingSpeedLevel() * 0.2);
         Debug.Log("Bullet Damage: " + bulletDamage + " Fire Rate: " + fireRate);
             
     }

@@ -113,6 +113,11 @@ public class Shoot : MonoBehaviour
 
         GameObject target = GameObject.FindGameObjectWithTag("Target");
         target.GetComponent<AddTarget>().displayHighScore();
+
+        MoneyCost();
+        lifetimeCost();
+        increaseDamageCost();
+        increaseFireRateCost();
     }
 
 

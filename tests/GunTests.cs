@@ -62,7 +62,7 @@ public class GunTests : World
     [Fact]
     public void ShootFiresFromItsOwnFirePointAndBuysAsTheGunManagerDoes()
     {
-        Save(("PlayerMoney", 150));
+        Save(("PlayerMoney", 150), ("DamageLevel", 1), ("RangeLevel", 1));
         Game();
         Shoot shoot = Scenes.Make("Shooter").AddComponent<Shoot>();
         shoot.bulletPrefab = Scenes.Bullet;
@@ -73,16 +73,26 @@ public class GunTests : World
         shoot.lifetimeText = Scenes.Label("Range", null);
         shoot.DamageCostText = Scenes.Label("DamageCost", null);
         shoot.DamageTextLevel = Scenes.Label("DamageLevel", null);
+        shoot.SpeedCostText = Scenes.Label("SpeedCost", null);
+        shoot.SpeedTextLevel = Scenes.Label("SpeedLevel", null);
+        shoot.lifetimeCostText = Scenes.Label("RangeCost", null);
+        shoot.MoneyCostText = Scenes.Label("IncomeCost", null);
+        shoot.IncomeLevelText = Scenes.Label("IncomeLevel", null);
         shoot.BulletDamage = Scenes.Make("DamageButton");
-        shoot.BulletDamage.AddComponent<Button>();
+        shoot.ShootingSpeed = Scenes.Make("SpeedButton");
+        shoot.buttonUpgradeLifetime = Scenes.Make("RangeButton");
+        shoot.buttonUpgradeIncome = Scenes.Make("IncomeButton");
+        foreach (GameObject button in new[] { shoot.BulletDamage, shoot.ShootingSpeed, shoot.buttonUpgradeLifetime, shoot.buttonUpgradeIncome }) button.AddComponent<Button>();
         Engine.Click(Scenes.MenuText);
         Frames(125);
         Assert.Contains(Bullets(), b => b.transform.position.x == 2);
 
+        // The saved levels price the upgrades from the start: range and damage level 1 cost 150 each.
+        Assert.Equal("150", shoot.lifetimeCostText.text);
         shoot.IncreaseDamage();
         shoot.IncreaseDamage();
-        Assert.Equal((50, 1, "150"), (Manager.GetMoney(), Manager.GetDamageLevel(), shoot.DamageCostText.text));
-        Assert.Equal(1.1, shoot.getBulletDamage(), 4);
+        Assert.Equal((0, 2, "225"), (Manager.GetMoney(), Manager.GetDamageLevel(), shoot.DamageCostText.text));
+        Assert.Equal(1.2, shoot.getBulletDamage(), 4);
         Assert.False(shoot.BulletDamage.GetComponent<Button>().interactable);
     }
 
@@ -153,6 +163,15 @@ public class GunTests : World
         Assert.Contains("Bullet Damage: 3 Fire Rate: 4", Log.ToString());
         Assert.Equal("23000", Guns.GunCostText.text);
         Assert.False(Guns.buttonGunUpgrade.GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void TheGunsDamageAndFireRateKeepTheBoughtLevels()
+    {
+        Save(("Gun", 1), ("DamageLevel", 2), ("ShootingSpeedLevel", 1));
+        Run();
+        Assert.Equal(3.2, Guns.getBulletDamage(), 4);
+        Assert.Equal("Bullet Speed 4.2", Scenes.MenuLabels[0].text);
     }
 
     [Fact]
