@@ -180,6 +180,8 @@ public class CameraLogic : MonoBehaviour
         // Enable the game logic
         EnableGameLogic();
         isTransitioning = false;
+        // clicked stays set, so Update would start the transition again: it has nothing left to do.
+        enabled = false;
     }
 
     public bool isGameRunning()
