@@ -23,10 +23,10 @@ public class AddEnemies : MonoBehaviour
         for (int i = 0; i < numObjects; i++)
         {
             // zStart moves to each spawn's z at the end of the loop, so positions step by 30. The
-            // first check measures half the length from world zero: a plane at z 0 with length 200
-            // gives -60, -30, 0, 30, 60, 90, and then 120 stops the loop.
+            // first check measures half the length from the plane's centre: a plane at z 0 with
+            // length 200 gives -60, -30, 0, 30, 60, 90, and then 120 stops the loop.
             float zPosition = zStart + objectZSpacing;
-            if (zPosition >= planeLength - planeLength * 0.5f)
+            if (zPosition >= planePosition.z + planeLength * 0.5f)
             {
                 break;
             }
