@@ -83,7 +83,7 @@ public class AddTarget : MonoBehaviour
                 // 1000, 400 for 500 and 100 for 200, which is 1700 coins. The 50 left is below 100
                 // and pays nothing.
                 int[] thresholds = { 5000, 1000, 500, 200, 100 };
-                int[] addedCoins2 = { 6000, 1200, 400, 100, 50 };
+                int[] addedCoins = { 6000, 1200, 400, 100, 50 };
 
                 int moneyGained = 0;
 
@@ -91,7 +91,7 @@ public class AddTarget : MonoBehaviour
                 {
                     while (totalDamage >= thresholds[i])
                     {
-                        moneyGained += addedCoins2[i];
+                        moneyGained += addedCoins[i];
                         totalDamage -= thresholds[i];
                     }
                 }
