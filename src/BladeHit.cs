@@ -90,10 +90,10 @@ public class BladeHit : MonoBehaviour
         // again, from repeating the bounce and the damage cut.
         GetComponent<Collider>().enabled = false;
 
-        // A tenth of the current damage is passed negated; e.g. damage 20 gives oldDef 2 and
+        // A tenth of the current damage is passed negated; e.g. damage 20 gives damageCut 2 and
         // setBulletDamage(-2).
-        double oldDef = gunManager.GetComponent<GunManager>().getBulletDamage() * 0.1;
-        gunManager.GetComponent<GunManager>().setBulletDamage(-oldDef);
+        double damageCut = gunManager.GetComponent<GunManager>().getBulletDamage() * 0.1;
+        gunManager.GetComponent<GunManager>().setBulletDamage(-damageCut);
     }
 
     //when collided with player who is the gun

@@ -34,8 +34,7 @@ public class BossEnemy : MonoBehaviour
         if (collision.gameObject.tag == "Bullet")
         {
             GunManager gunM = gunManager.GetComponent<GunManager>();
-            double damne = gunM.getBulletDamage();
-            TakeDamage(damne);
+            TakeDamage(gunM.getBulletDamage());
         }
         else if (collision.gameObject.tag == "Gun")
         {

@@ -39,7 +39,7 @@ public class Enemy : MonoBehaviour
         Vector3 goldPosition = new Vector3(transform.position.x, transform.position.y + 0.33f, transform.position.z);
         // Gold appears 0.33 above the enemy, turned 270 degrees about y. The gold prefab must be
         // assigned in the inspector for Instantiate to work.
-        GameObject goldInstance = Instantiate(gold, goldPosition, Quaternion.Euler(0, 270, 0));
+        Instantiate(gold, goldPosition, Quaternion.Euler(0, 270, 0));
     }
 
     void OnCollisionEnter(Collision collision)
@@ -47,8 +47,7 @@ public class Enemy : MonoBehaviour
         if (collision.gameObject.tag == "Bullet")
         {
             GunManager gunM = gunManager.GetComponent<GunManager>();
-            double damne = gunM.getBulletDamage();
-            TakeDamage(damne);
+            TakeDamage(gunM.getBulletDamage());
         }
         //else if enemy hit gun, call enemyHit
         else if (collision.gameObject.tag == "Gun")
@@ -146,7 +145,7 @@ public class Enemy : MonoBehaviour
         GunManager manager = gunManager.GetComponent<GunManager>();
         // A tenth of the current damage is passed negated; e.g. damage 15 gives
         // setBulletDamage(-1.5).
-        double oldDef = manager.getBulletDamage() * 0.1;
-        manager.setBulletDamage(-oldDef);
+        double damageCut = manager.getBulletDamage() * 0.1;
+        manager.setBulletDamage(-damageCut);
     }
 }
