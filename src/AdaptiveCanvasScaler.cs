@@ -22,7 +22,7 @@ public class AdaptiveCanvasScaler : MonoBehaviour
     void AdjustCanvas()
     {
         // Calculate aspect ratio
-        float aspectRatio = (float)Screen.width / (float)Screen.height;
+        float aspectRatio = (float)Screen.width / Screen.height;
 
         // Log screen dimensions and aspect ratio for debugging
         Debug.Log("Aspect ratio: " + aspectRatio + " (" + Screen.width + "x" + Screen.height + ")");

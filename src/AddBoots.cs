@@ -19,16 +19,10 @@ public class AddBoots : MonoBehaviour
         float planeWidth = plane.GetComponent<Renderer>().bounds.size.x;
         float planeLength = plane.GetComponent<Renderer>().bounds.size.z;
 
-        // Get the position of the plane
-        Vector3 planePosition = plane.transform.position;
-
         // A quarter of the plane length, which is more than the 30-unit spacing can fit, so the z
         // bound inside the loop is what actually stops spawning; a length of 200 gives 50
         // candidates.
         int numObjects = (int)planeLength / 4;
-
-        GameObject planeObject = GameObject.Find("Plane");
-        Vector3 pos = planeObject.transform.position;
 
         // get z coordinate of plane
         float zplane = GameObject.Find("Plane").transform.position.z;        

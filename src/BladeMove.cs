@@ -18,7 +18,7 @@ public class BladeMove : MonoBehaviour
     {
         if (cam.GetComponent<CameraLogic>().isGameRunning())
         {
-            transform.Translate(Vector3.forward * 1 * Time.deltaTime * 1 * speed);
+            transform.Translate(Vector3.forward * Time.deltaTime * speed);
     
         }
     }

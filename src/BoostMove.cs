@@ -14,6 +14,6 @@ public class BoostMove : MonoBehaviour
 
     void Update()
     {
-        transform.Translate(Vector3.forward * -1 * Time.deltaTime * 1 * speed);
+        transform.Translate(Vector3.forward * -1 * Time.deltaTime * speed);
     }
 }

@@ -82,7 +82,7 @@ public class CameraLogic : MonoBehaviour
             double fireRate = 2 + gameManager.GetComponent<GameManager>().GetShootingSpeedLevel() * 0.2;
             double bulletDamage = 1 + gameManager.GetComponent<GameManager>().GetDamageLevel() * 0.1;
             shootingSpeedText.text = "Bullet Speed " + fireRate.ToString();
-            damageText.text = "Damage " + (bulletDamage).ToString();
+            damageText.text = "Damage " + bulletDamage.ToString();
             SpeedTextLevel.text = "Level: " + gameManager.GetComponent<GameManager>().GetShootingSpeedLevel().ToString();
             DamageTextLevel.text = "Level: " + gameManager.GetComponent<GameManager>().GetDamageLevel().ToString();
 

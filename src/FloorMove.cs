@@ -12,6 +12,6 @@ public class FloorMove : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        transform.Translate(Vector3.right * -1 * Time.deltaTime * 1 * speed);
+        transform.Translate(Vector3.right * -1 * Time.deltaTime * speed);
     }
 }

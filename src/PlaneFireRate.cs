@@ -12,8 +12,6 @@ public class PlaneFireRate : MonoBehaviour
 
         int numberOfObjects = (int)height / 30;
 
-        Vector3 planePosition = GameObject.Find("Plane").transform.position;
-
         float zOfPlane = GameObject.Find("Plane").transform.position.z;
         float half = 2.5f;
         float yPosition = 1.0f;
