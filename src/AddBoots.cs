@@ -30,20 +30,20 @@ public class AddBoots : MonoBehaviour
         // side edges.
         float fireRateWidth = GameObject.FindGameObjectWithTag("FireRate").GetComponent<Renderer>().bounds.size.x * 4;
         
-        float xdivider = 2.5f;
+        float divider = 2.5f;
         float spawnOffsetY = 2.8f;
         float gunHeight = 0.75f;
         float objectZSpacing = 30;
         // Spawns start 10 units past zplane - length/2.5 and must stay below zplane + length/2.5.
         // With zplane 0 and length 200, z runs -70, -40, -10, 20, 50, and 80 fails the check,
         // giving five objects.
-        float zStart = zplane - planeLength / xdivider + 10;
+        float zStart = zplane - planeLength / divider + 10;
         
         // Loop to spawn objects in a straight line
         for (int i = 0; i < numObjects; i++)
         {
 
-            if (zStart + objectZSpacing * i < zplane + planeLength / xdivider)
+            if (zStart + objectZSpacing * i < zplane + planeLength / divider)
             {
                 int index = Random.Range(0, objectsToSpawn.Length);
                 // get name of index gameobject
@@ -52,7 +52,7 @@ public class AddBoots : MonoBehaviour
                 if (obj.name.Contains("Combined"))
                 {
                     // Calculate spawn position
-                    Vector3 spawnPosition = new Vector3(Random.Range((-planeWidth + fireRateWidth + 2) / xdivider, (planeWidth - fireRateWidth) / xdivider), gunHeight + spawnOffsetY, zStart + objectZSpacing * i);
+                    Vector3 spawnPosition = new Vector3(Random.Range((-planeWidth + fireRateWidth + 2) / divider, (planeWidth - fireRateWidth) / divider), gunHeight + spawnOffsetY, zStart + objectZSpacing * i);
 
                     // Instantiate object at the spawn position
                     Instantiate(obj, spawnPosition, Quaternion.identity);
@@ -60,7 +60,7 @@ public class AddBoots : MonoBehaviour
 
                 else if (obj.name.Contains("SawBlade"))
                 {
-                    Vector3 spawnPosition = new Vector3(Random.Range(-planeWidth / xdivider + 2, planeWidth / xdivider - 2), 6.17f, zStart + objectZSpacing * i);
+                    Vector3 spawnPosition = new Vector3(Random.Range(-planeWidth / divider + 2, planeWidth / divider - 2), 6.17f, zStart + objectZSpacing * i);
 
                     // Instantiate object at the spawn position
                     Instantiate(obj, spawnPosition, Quaternion.Euler(0, 180, 0));
@@ -68,7 +68,7 @@ public class AddBoots : MonoBehaviour
 
                 else if (obj.name.Contains("spike"))
                 {
-                    Vector3 spawnPosition = new Vector3( Random.Range(-planeWidth / xdivider + 2, planeWidth / xdivider - 2), 0.0228f, zStart + objectZSpacing * i);
+                    Vector3 spawnPosition = new Vector3( Random.Range(-planeWidth / divider + 2, planeWidth / divider - 2), 0.0228f, zStart + objectZSpacing * i);
 
                     // Instantiate object at the spawn position
                     Instantiate(obj, spawnPosition, Quaternion.identity);
@@ -77,7 +77,7 @@ public class AddBoots : MonoBehaviour
                 else
                 {
                     // Calculate spawn position
-                    Vector3 spawnPosition = new Vector3(Random.Range(-planeWidth / xdivider + 1, planeWidth / xdivider - 1), gunHeight, zStart + objectZSpacing * i);
+                    Vector3 spawnPosition = new Vector3(Random.Range(-planeWidth / divider + 1, planeWidth / divider - 1), gunHeight, zStart + objectZSpacing * i);
 
                     // Instantiate object at the spawn position
                     Instantiate(obj, spawnPosition, Quaternion.Euler(0, 270, 0));

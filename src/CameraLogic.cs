@@ -86,18 +86,18 @@ public class CameraLogic : MonoBehaviour
             SpeedTextLevel.text = "Level: " + gameManager.GetComponent<GameManager>().GetShootingSpeedLevel().ToString();
             DamageTextLevel.text = "Level: " + gameManager.GetComponent<GameManager>().GetDamageLevel().ToString();
 
-            int speedCost;
+            int cost;
 
-            speedCost = 100;
+            cost = 100;
 
             for (int i = 0; i < gameManager.GetComponent<GameManager>().GetShootingSpeedLevel(); i++)
             {
-                speedCost = (int)(speedCost * 1.5);
+                cost = (int)(cost * 1.5);
             }
 
-            SpeedCostText.text = speedCost.ToString();
+            SpeedCostText.text = cost.ToString();
 
-            if (gameManager.GetComponent<GameManager>().GetMoney() < speedCost)
+            if (gameManager.GetComponent<GameManager>().GetMoney() < cost)
             {
                 // not enough money
                 ShootingSpeed.GetComponent<Button>().interactable = false;
@@ -107,16 +107,16 @@ public class CameraLogic : MonoBehaviour
                 ShootingSpeed.GetComponent<Button>().interactable = true;
             }
 
-            speedCost = 100;
+            cost = 100;
 
             for (int i = 0; i < gameManager.GetComponent<GameManager>().GetDamageLevel(); i++)
             {
-                speedCost = (int)(speedCost * 1.5);
+                cost = (int)(cost * 1.5);
             }
 
-            DamageCostText.text = speedCost.ToString();
+            DamageCostText.text = cost.ToString();
 
-            if (gameManager.GetComponent<GameManager>().GetMoney() < speedCost)
+            if (gameManager.GetComponent<GameManager>().GetMoney() < cost)
             {
                 // not enough money
                 BulletDamage.GetComponent<Button>().interactable = false;

@@ -8,21 +8,21 @@ public class PlaneFireRate : MonoBehaviour
     void Start()
     {
         float width = GameObject.Find("Plane").GetComponent<Renderer>().bounds.size.x;
-        float height = GameObject.Find("Plane").GetComponent<Renderer>().bounds.size.z;
+        float length = GameObject.Find("Plane").GetComponent<Renderer>().bounds.size.z;
 
-        int numberOfObjects = (int)height / 30;
+        int numberOfObjects = (int)length / 30;
 
         float zOfPlane = GameObject.Find("Plane").transform.position.z;
-        float half = 2.5f;
+        float divider = 2.5f;
         float yPosition = 1.0f;
-        float startOffset = 40;
+        float objectZSpacing = 40;
 
-        float startZ = zOfPlane - (height / half) + 10.0f;
+        float startZ = zOfPlane - (length / divider) + 10.0f;
         for (int i = 0; i < numberOfObjects; i++)
         {
-            if (startZ + startOffset * i < (zOfPlane + height / (half)))
+            if (startZ + objectZSpacing * i < (zOfPlane + length / divider))
             {
-                Vector3 position = new Vector3(Random.Range(-width / half, width / half), yPosition, (startZ) + startOffset * i);
+                Vector3 position = new Vector3(Random.Range(-width / divider, width / divider), yPosition, startZ + objectZSpacing * i);
                 Instantiate(FireRateToSpawn, position, Quaternion.identity);
             }
             else
