@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 10 to 15: course building and movement, boards, enemies, obstacles, finish and target round.
+// Course building and movement, boards, enemies, obstacles, finish and target round.
 public class CourseTests : World
 {
     static GameObject[] Clones(string tag, string prefab) => GameObject.FindGameObjectsWithTag(tag).Where(g => g.name == prefab + "(Clone)").ToArray();

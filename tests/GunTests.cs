@@ -7,7 +7,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 6 to 9: shooting, upgrades, the gun upgrade and shop, the store.
+// Shooting, upgrades, the gun upgrade and shop, the store.
 public class GunTests : World
 {
     static GameObject[] Bullets() => GameObject.FindGameObjectsWithTag("Bullet");

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 5: player data, title, menu and start, new run, steering and camera.
+// Player data, title, menu and start, new run, steering and camera.
 public class MenuTests : World
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 16 to 19: screen set-up, services, stats labels, the dropdown sample.
+// Screen set-up, services, stats labels, the dropdown sample.
 public class SetupTests : World
 {
     [Fact]
